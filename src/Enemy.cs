@@ -50,6 +50,8 @@ public class Enemy : SpawningObject {
 	}
 	
 	public void EnemySetup (string movingBehaviour, bool isLastObject) {
+		// Called right after Instantiate, before Start has run.
+		GameController = FindObjectOfType<GameController> ();
 		// Captured here so it keeps the starting health before any hit reduces it.
 		fullHealth = health;
 		moving = movingBehaviour;
