@@ -164,6 +164,7 @@ public static class SceneBuilder
             GameObject ads = Make("AdController");
             ads.AddComponent<AdController>();
             ads.AddComponent<AdBehaviour>();
+            ads.AddComponent<UnityAdsButton>();
             GameObject popUp = Make("PopUpContainer", ui);
             Fade(popUp, 0f, 1f, 0.5f);
             Label("PopUpText", popUp);
