@@ -422,7 +422,7 @@ public class JobTests : SceneTest
         Rect rect = uiCamera.rect;
         Assert.Equal(0.5f, rect.x + rect.width / 2f, 3);
         Assert.Equal(0.5f, rect.y + rect.height / 2f, 3);
-        Assert.Equal(rect.width / rect.height, 2f * 9f / 16f, 3);
+        Assert.Equal(2f * 9f / 16f, rect.width / rect.height, 3);
         Assert.Equal(2f * rect.height, uiCamera.orthographicSize, 4);
         viewport.topLeft.gameObject.SetActive(false);
         Engine.Step();

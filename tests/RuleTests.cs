@@ -178,7 +178,7 @@ public class RuleTests : SceneTest
         Fire(2.1f, 100f, 100f);
         Assert.Equal(0, Count("LaserCharged(Clone)"));
         Run(0.1f);
-        Assert.Equal(0, Object.FindObjectsOfType<LaserMovement>().Length);
+        Assert.Empty(Object.FindObjectsOfType<LaserMovement>());
 
         Fire(0.02f);
         Fire(0.02f);
