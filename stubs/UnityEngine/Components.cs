@@ -99,13 +99,12 @@ namespace UnityEngine
     {
         /// <summary>Where the host clicked this frame, in GUI pixels from the top left.</summary>
         public static Vector3? click;
-        /// <summary>The labels of the buttons drawn in the last OnGUI calls.</summary>
+        /// <summary>The labels of the buttons drawn in this frame's OnGUI calls.</summary>
         public static readonly List<string> buttons = new List<string>();
 
         public static bool Button(Rect position, string text)
         {
             buttons.Add(text);
-            if (buttons.Count > 20) buttons.RemoveAt(0);
             return click.HasValue && position.Contains(click.Value);
         }
     }

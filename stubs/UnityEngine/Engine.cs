@@ -77,6 +77,7 @@ namespace UnityEngine
             foreach (Routine r in routines.ToArray())
                 if (frames > r.frame && Time.now >= r.resumeAt - 1e-6) Resume(r);
             Call(live, "LateUpdate");
+            GUI.buttons.Clear();
             Call(live, "OnGUI");
             GUI.click = null;
             Input.EndFrame();
