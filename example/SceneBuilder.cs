@@ -45,13 +45,17 @@ public static class SceneBuilder
         return Make(name, parent).AddComponent<UILabel>();
     }
 
-    /// <summary>Starts a scene as the level map would: the chosen difficulty is stored first.</summary>
+    /// <summary>
+    /// Loads a scene as the level map would: the chosen difficulty is stored first, and the scene
+    /// starts with its first frame.
+    /// </summary>
     public static void Load(string scene, int difficulty)
     {
         Engine.Reset();
         PlayerPrefs.SetInt("difficulty", difficulty);
         SceneManager.SetActiveScene(scene);
         Build(scene);
+        Engine.Step();
     }
 
     static void Build(string scene)

@@ -12,7 +12,6 @@ public class JobTests : SceneTest
     public void ALevelPlaysFromItsIntroToTheHighScoreScreen()
     {
         Load("Level 1");
-        Engine.Step();
         Assert.Contains("Analytics: Level Start {Level=Level 1, Difficulty=1}", Printed);
         Assert.Contains("Firebase: Level Start {Level=Level 1, Difficulty=1}", Printed);
         Assert.Equal("Meteor Field", Label("HSLevelNameLabel"));
@@ -62,7 +61,7 @@ public class JobTests : SceneTest
     public void TiltSteersTheShipAndTheButtonCalibrates()
     {
         Load("Level 1");
-        PlayerPrefs.SetInt("invertY", 1);
+        Ship.setInvertY(true);
         Input.acceleration = new Vector3(0.1f, 0f, -0.3f);
         Run(6.8f);
         Transform ship = Ship.transform;
@@ -227,7 +226,6 @@ public class JobTests : SceneTest
         foreach (var run in new[] { ("Level 1", 2, 50, "50"), ("Level 1", 2, 30, "50"), ("Level 1", 2, 70, "70"), ("Level 1", 1, 20, "20"), ("Level 2", 2, 10, "10") })
         {
             Load(run.Item1, run.Item2);
-            Engine.Step();
             Game.SetPoints(run.Item3);
             Game.GoToHighscoreScreen(false);
             Assert.Equal(run.Item3.ToString(), Label("ScoreValue"));
@@ -299,7 +297,6 @@ public class JobTests : SceneTest
     public void AdsShowThroughUnityAdsOrAdMobAndReportTheirStatus()
     {
         Load("Tutorial");
-        Engine.Step();
         var ads = Object.FindObjectOfType<AdController>();
         Application.internetReachability = NetworkReachability.NotReachable;
         Assert.False(ads.ShowAd());
@@ -358,7 +355,6 @@ public class JobTests : SceneTest
     public void PausingOrTheOptionsButtonOpensTheOptionsPanel()
     {
         Load("Level 1");
-        Engine.Step();
         Assert.False(Tap("Options"));
         Engine.Broadcast("OnApplicationPause", true);
         Assert.Equal(0f, Time.timeScale);
@@ -382,7 +378,6 @@ public class JobTests : SceneTest
     public void LabelsAndPopupsComeFromTheTermsFile()
     {
         Load("Level 2", 3);
-        Engine.Step();
         Assert.Equal("Deep Space", Label("HSLevelNameLabel"));
         Game.GoToHighscoreScreen(false);
         Assert.Equal("Hard", Label("StatusLabel"));

@@ -20,7 +20,6 @@ public class RuleTests : SceneTest
         foreach (int start in new[] { 2, 3 })
         {
             Load("Level 1", start);
-            Engine.Step();
             Assert.Equal(start, Game.GetDifficulty());
             Assert.Equal(start == 2 ? 15f : 20f, Game.worldSpeed, 1);
             Assert.Equal(start == 2 ? 1.5f : 1f, Game.onePointEveryXSeconds);
@@ -141,7 +140,7 @@ public class RuleTests : SceneTest
     public void SteeringKeepsItsDeadZoneBoundsAndAxes()
     {
         Load("Level 1");
-        PlayerPrefs.SetInt("invertY", -1);
+        Ship.setInvertY(false);
         Run(6.8f);
         Transform ship = Ship.transform;
         Input.acceleration = new Vector3(0.04f, 0f, -0.04f);
