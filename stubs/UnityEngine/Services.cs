@@ -11,7 +11,7 @@ namespace UnityEngine
         public static int width = 1920, height = 1080;
         public static int sleepTimeout;
     }
-    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public static class Application
