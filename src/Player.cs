@@ -93,7 +93,7 @@ public class Player : MonoBehaviour
 
         GameController = FindObjectOfType<GameController>();
         worldSpeed = GameController.worldSpeed;
-        invertInt = PlayerPrefs.GetInt("invertY");
+        invertInt = PlayerPrefs.GetInt("invertY", 1);
 
         calibrateButton = GameObject.Find("Control - Simple Button").GetComponent<UIButton>();
     }
@@ -139,11 +139,12 @@ public class Player : MonoBehaviour
 
     public void invertY()
     {        
-        invertInt = PlayerPrefs.GetInt("invertY");
+        invertInt = PlayerPrefs.GetInt("invertY", 1);
     }
 
     /// <summary>
-    /// Stores 1 or -1 under "invertY". Start and invertY() read this value back.
+    /// Stores 1 or -1 under "invertY". Start and invertY() read this value back, and take 1, the
+    /// tutorial's setting, while none is stored.
     /// </summary>
     public void setInvertY(bool invert)
     {        
@@ -456,7 +457,7 @@ public class Player : MonoBehaviour
     {      
         // Every object with these tags must carry an Enemy component to supply its shake
         // intensity.
-        if (c.gameObject.CompareTag("EnemyLaser") || c.gameObject.CompareTag("Enemy") || (c.gameObject.CompareTag("Obstacle")) && GameController.gameIsRunning)
+        if ((c.gameObject.CompareTag("EnemyLaser") || c.gameObject.CompareTag("Enemy") || c.gameObject.CompareTag("Obstacle")) && GameController.gameIsRunning)
         {
             float collisionShakeIntensity = c.gameObject.GetComponent<Enemy>().collisionShakeIntensity;
             // Shake Camera

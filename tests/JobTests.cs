@@ -60,8 +60,8 @@ public class JobTests : SceneTest
     [Fact]
     public void TiltSteersTheShipAndTheButtonCalibrates()
     {
+        // A first launch: no invertY is stored, and tilting forward still steers up.
         Load("Level 1");
-        Ship.setInvertY(true);
         Input.acceleration = new Vector3(0.1f, 0f, -0.3f);
         Run(6.8f);
         Transform ship = Ship.transform;
@@ -144,7 +144,13 @@ public class JobTests : SceneTest
     [Fact]
     public void HitsTakeHealthUntilTheGameIsOver()
     {
-        Play("Endless");
+        Load("Endless");
+        // During the intro play is not running, so a meteoroid that touches the ship takes nothing.
+        var meteoroid = (Enemy)Object.FindObjectOfType<SpawningMasterEndless>().wavesEasy[0].enemies[0].enemyPrefab;
+        Object.Instantiate(meteoroid, Vector3.zero, Quaternion.identity).EnemySetup("Stay", false);
+        Engine.Step();
+        Assert.Equal(5f, Ship.health);
+        Run(6.8f);
         Player player = Ship;
         RunUntil(() => player.health < 5f, 30f);
         Assert.Equal(4f, player.health);
