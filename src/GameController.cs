@@ -505,7 +505,8 @@ public class GameController : MonoBehaviour {
         {
             // WaitForSeconds uses scaled time, so slow motion lengthens this wait.
             yield return new WaitForSeconds(pexs);
-            AddPoints(1);
+            if (!isGameOver)
+                AddPoints(1);
         }
         else
         {

@@ -106,9 +106,9 @@ public class Player : MonoBehaviour
             // than the previous target.
             healthTransition.from = health / fullHealth;
             healthTransition.ResetToBeginning();
-            healthTransition.to = (health + healthInc) / fullHealth;
+            healthTransition.to = Mathf.Min(health + healthInc, fullHealth) / fullHealth;
             healthTransition.PlayForward();
-            health = health + healthInc;
+            health = Mathf.Min(health + healthInc, fullHealth);
         }
     }
 
@@ -406,15 +406,14 @@ public class Player : MonoBehaviour
                 if (shader >= 2.85f)
                 {
                     spaceShip.GetComponent<Renderer>().materials[0].SetFloat("_RimPower", 2.85f);
-                    setCalibrationActive = false;
+                    setCalibrationInactive = false;
                 }
             }
             
         }
-
-        // This block runs in any game state, and it is the one that clears setCalibrationInactive
-        // once 2.85 is reached.
-        if (setCalibrationInactive && !setCalibrationActive)
+        // The same fade-out while steering is off (play stopped or the calibrate button held), so
+        // the rim returns at one rate in every state.
+        else if (setCalibrationInactive && !setCalibrationActive)
         {
             float shader = spaceShip.GetComponent<Renderer>().materials[0].GetFloat("_RimPower");
             shader = shader + shieldTransitionOutSpeed * Time.deltaTime;

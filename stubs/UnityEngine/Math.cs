@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: the vector, rotation and rectangle types the scripts use.
+// Stand-in for the Unity engine: the vector, rotation and rectangle types and the Mathf members the
+// scripts use.
 using System;
 
 namespace UnityEngine
@@ -109,5 +110,10 @@ namespace UnityEngine
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }
         public override bool Equals(object o) { return o is Rect r && this == r; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ width.GetHashCode() ^ height.GetHashCode(); }
+    }
+
+    public static class Mathf
+    {
+        public static float Min(float a, float b) { return a < b ? a : b; }
     }
 }
