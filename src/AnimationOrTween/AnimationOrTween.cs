@@ -1,8 +1,3 @@
-using AnimationOrTween;
-
-#if !UNITY_3_5
-#endif
-
 namespace AnimationOrTween
 {
 	public enum Trigger
@@ -24,7 +19,7 @@ namespace AnimationOrTween
 	}
 
 	/// <summary>
-	/// What to do with the NGUITweener.
+	/// What to do with the UITweener.
 	/// </summary>
 
 	public enum Direction
