@@ -196,7 +196,7 @@ public class Player : MonoBehaviour
                         {
                             for (int i = 0; i < laserCannon.Length; i++)
                             {
-                                laserCharging[i] = Instantiate(playerShootType.laser.laserChargingEffect, laserCannon[i].transform.position, laserCannon[i].transform.rotation) as GameObject;
+                                laserCharging[i] = Instantiate(playerShootType.laser.laserChargingEffect, laserCannon[i].transform.position, laserCannon[i].transform.rotation);
                                 laserCharging[i].transform.parent = laserCannon[i].transform;                                
                             }
                             charging = true;
@@ -211,7 +211,7 @@ public class Player : MonoBehaviour
                     for (int i = 0; i < laserCannon.Length; i++)
                     {
                         Destroy(laserCharging[i]);
-                        laserCharging[i] = Instantiate(playerShootType.laser.laserChargedEffect, laserCannon[i].transform.position, laserCannon[i].transform.rotation) as GameObject;
+                        laserCharging[i] = Instantiate(playerShootType.laser.laserChargedEffect, laserCannon[i].transform.position, laserCannon[i].transform.rotation);
                         laserCharging[i].transform.parent = laserCannon[i].transform;
                     }
                     charging = false;                    

@@ -54,7 +54,7 @@ public class ScorePoints : SpawningObject
             {
                 GameController.AddPoints(points, gameObject);
                 // Animation & Sound at Collection of Score
-                GameObject grab = Instantiate(absorbAnimation, player.transform.position, Quaternion.identity) as GameObject;
+                GameObject grab = Instantiate(absorbAnimation, player.transform.position, Quaternion.identity);
                 AudioSource source = grab.GetComponent<AudioSource>();
                 source.PlayOneShot(absorbSound);
 

@@ -46,7 +46,7 @@ public class SpawningMasterEndless : MonoBehaviour
         if (!GameController.isGameOver)
         {
             //Instantiate current Wave
-            GameObject newWave = Instantiate(waves[r].gameObject, transform.position, Quaternion.identity) as GameObject;
+            GameObject newWave = Instantiate(waves[r].gameObject, transform.position, Quaternion.identity);
             newWave.transform.parent = transform;
             newWave.GetComponent<WaveObjectEndless>().WaveCreate();
 

@@ -395,8 +395,8 @@ public class TutorialScript : MonoBehaviour {
 	    {
 	        { "Time in Level (in Seconds)", (Time.time - startTime) },
 	    });
-		// Firebase receives the same elapsed time, cast to double.
-		if(!SystemInfo.deviceModel.Contains("Amazon")) FirebaseAnalytics.LogEvent("tutorial_skipped","Time in Level (in Seconds)", (double)(Time.time - startTime));
+		// Firebase receives the same elapsed time.
+		if(!SystemInfo.deviceModel.Contains("Amazon")) FirebaseAnalytics.LogEvent("tutorial_skipped","Time in Level (in Seconds)", Time.time - startTime);
 		// The result of ShowAd is not checked, and the level map loads either way.
 		adController.ShowAd();
 		UnityEngine.SceneManagement.SceneManager.LoadScene("LevelMap");
