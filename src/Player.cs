@@ -286,7 +286,7 @@ public class Player : MonoBehaviour
             calAcc = Input.acceleration;
             if (calAcc.sqrMagnitude > 1)
                 calAcc.Normalize();
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(0f, 0f, 0f), speed * Time.deltaTime / 3);            
+            transform.position = Vector3.MoveTowards(transform.position, Vector3.zero, speed * Time.deltaTime / 3);            
         }
 
         if (!GameController.gameIsRunning)
