@@ -32,8 +32,7 @@ public class EnemyObject
 	/// </summary>
 	public void EnemyCreate(GameObject parent, bool isLastObject) {
 		
-		Vector3 temp = new Vector3(xPosition, yPosition, zPosition);
-		GameObject newSpawn = GameObject.Instantiate(enemyPrefab.gameObject,temp, Quaternion.Euler(spawnRotation) );
+		GameObject newSpawn = GameObject.Instantiate(enemyPrefab.gameObject, new Vector3(xPosition, yPosition, zPosition), Quaternion.Euler(spawnRotation) );
 		newSpawn.transform.parent = parent.transform;
 
 		switch (movingBehaviour) {

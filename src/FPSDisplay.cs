@@ -14,7 +14,6 @@ public class FPSDisplay : MonoBehaviour
         float msec = deltaTime * 1000.0f;
         // At a 16.7 ms average this logs about 60 fps; it writes to the console every frame.
         float fps = 1.0f / deltaTime;
-        string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
-        Debug.Log(text);
+        Debug.Log(string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps));
     }
 }

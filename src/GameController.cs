@@ -155,11 +155,10 @@ public class GameController : MonoBehaviour {
 	    playerPrefController.Initialize();
 
         //Analytics
-	    string customEvent = "Level Start";
 	    Dictionary<string,object> customValues = new Dictionary<string, object>();
         customValues.Add("Level", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name );
         customValues.Add("Difficulty", startDifficulty);
-        UnityEngine.Analytics.Analytics.CustomEvent(customEvent, customValues);
+        UnityEngine.Analytics.Analytics.CustomEvent("Level Start", customValues);
 
 	    // Firebase logging is skipped on devices whose model name contains "Amazon"; Unity
 	    // Analytics still receives the event.
@@ -280,13 +279,12 @@ public class GameController : MonoBehaviour {
 		guiOptions.PlayReverse ();
 		ActivateGUI (false);
 	    //Analytics
-	    string customEvent = "GameOver";
 	    Dictionary<string, object> customValues = new Dictionary<string, object>();
 	    customValues.Add("Level", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         customValues.Add("Difficulty", startDifficulty);
         customValues.Add("Time in Level (in Seconds)", Time.time-startTime);
         customValues.Add("Score", score);
-        UnityEngine.Analytics.Analytics.CustomEvent(customEvent, customValues);
+        UnityEngine.Analytics.Analytics.CustomEvent("GameOver", customValues);
 
 	    if (!SystemInfo.deviceModel.Contains("Amazon"))
 	    {
@@ -352,14 +350,12 @@ public class GameController : MonoBehaviour {
 	{
 		score = score + points;
 		scoreLabel.text = score.ToString ();
-	    GameObject cam1 = GameObject.Find("Main Camera");
-	    Camera cam1C = cam1.GetComponent<Camera>();
-	    GameObject cam2 = GameObject.Find("Camera");
-	    Camera cam2C = cam2.GetComponent<Camera>();
+	    Camera mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
+	    Camera uiCamera = GameObject.Find("Camera").GetComponent<Camera>();
 		GameObject uiPoints = NGUITools.AddChild(hudTexts, uiPointsObject);
 
-		Vector3 pos = cam1C.WorldToViewportPoint(enemy.transform.position);
-		pos = cam2C.ViewportToScreenPoint (pos);
+		Vector3 pos = mainCamera.WorldToViewportPoint(enemy.transform.position);
+		pos = uiCamera.ViewportToScreenPoint (pos);
 		Vector3 middlePos = new Vector3 (Screen.width / 2, Screen.height / 2, 0);
 		Vector3 relativePos = pos - middlePos;
 
@@ -498,13 +494,13 @@ public class GameController : MonoBehaviour {
     /// later difficulty sets an interval. The coroutine keeps rescheduling itself for the life of
     /// this object, and stops adding points after game over.
     /// </summary>
-    IEnumerator PointsEveryXSeconds(float pexs)
+    IEnumerator PointsEveryXSeconds(float interval)
     {
         //if point every x sec is not disabled and this is runnging, wait, then add point
-        if (pexs != 0 && !isGameOver)
+        if (interval != 0 && !isGameOver)
         {
             // WaitForSeconds uses scaled time, so slow motion lengthens this wait.
-            yield return new WaitForSeconds(pexs);
+            yield return new WaitForSeconds(interval);
             if (!isGameOver)
                 AddPoints(1);
         }

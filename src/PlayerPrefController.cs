@@ -36,7 +36,6 @@ public class PlayerPrefController : MonoBehaviour
 
     public int getHighscore()
     {
-        int score = PlayerPrefsX.GetIntArray("Highscore " + level)[difficulty-1];        
-        return score;
+        return PlayerPrefsX.GetIntArray("Highscore " + level)[difficulty-1];
     }
 }

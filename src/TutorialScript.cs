@@ -360,8 +360,7 @@ public class TutorialScript : MonoBehaviour {
 				// The flag is written only after the fade, and the time sent to analytics includes
 				// the 4-second wait.
 				PlayerPrefs.SetInt("Tutorial Completed",1);
-				string eventName = "Tutorial Complete";
-				Analytics.CustomEvent (eventName, new Dictionary<string, object>
+				Analytics.CustomEvent ("Tutorial Complete", new Dictionary<string, object>
 			    {
 			        { "Time in Level (in Seconds)", (Time.time - startTime) },
 			    });
@@ -390,8 +389,7 @@ public class TutorialScript : MonoBehaviour {
 		GameObject.Find("BlackScreen").GetComponent<TweenAlpha>().PlayReverse();
 		yield return new WaitForSeconds(4f);
 		PlayerPrefs.SetInt("Tutorial Completed",1);
-		string eventName = "Tutorial Skipped";
-		Analytics.CustomEvent (eventName, new Dictionary<string, object>
+		Analytics.CustomEvent ("Tutorial Skipped", new Dictionary<string, object>
 	    {
 	        { "Time in Level (in Seconds)", (Time.time - startTime) },
 	    });
