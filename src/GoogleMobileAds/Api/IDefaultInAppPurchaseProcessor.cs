@@ -2,7 +2,6 @@ namespace GoogleMobileAds.Api
 {
     /// <summary>
     /// Interface for processing in app purchases through Google Play Store.
-    /// @kw in-app purchase
     /// </summary>
     public interface IDefaultInAppPurchaseProcessor
     {
